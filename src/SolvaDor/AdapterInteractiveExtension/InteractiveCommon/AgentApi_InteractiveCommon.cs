@@ -1,0 +1,104 @@
+using AgentAttributeInCSharp;
+using SolvaDor;
+using Autofac;
+using SRInputDeviceLib;
+using NLua;
+using UnityEngine;
+
+namespace AgentSystemExtension
+{
+	public class AgentComponent_InteractiveCommon : AgentComponent_InteractiveBase
+	{
+		private LuaFunction _callback;
+		private LuaFunction _dBCallback;
+		//绑定点击背景消息
+		[AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.API_READABLE, FuncNetPro = FUNCNETPRO.NONE)]
+		public int BindClickBlank(string strAxisKeyName, LuaFunction callback)
+		{
+			IInteractiveMgr myMgr = GetInteractiveMgr(1000);
+			_callback = callback;
+			myMgr.AddClickBlank(strAxisKeyName, Action);
+			return 1000;
+		}
+
+		private void Action()
+		{
+			if (_callback != null)
+				_callback.Call(this.Owner.insTable);
+		}
+		private void DBAction()
+		{
+			if (_dBCallback != null)
+				_dBCallback.Call(this.Owner.insTable);
+		}
+
+		[AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.API_READABLE, FuncNetPro = FUNCNETPRO.NONE)]
+		public void RemoveClickBlank(string strAxisKeyName, LuaFunction callback)
+		{
+			IInteractiveMgr myMgr = GetInteractiveMgr(1000);
+			_callback = callback;
+			myMgr.DelClickBlank(strAxisKeyName, Action);
+		}
+
+		//绑定双击窗口背景点击消息
+		[AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.API_READABLE, FuncNetPro = FUNCNETPRO.NONE)]
+		public void BindDoubleClickBlank(string strAxisKeyName, LuaFunction callback)
+		{
+			IInteractiveMgr myMgr = GetInteractiveMgr(1000);
+			_dBCallback = callback;
+			myMgr.AddDoubleClickBlank(strAxisKeyName, DBAction);
+		}
+
+		[AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.API_READABLE, FuncNetPro = FUNCNETPRO.NONE)]
+		public void RemoveDoubleClickBlank(string strAxisKeyName, LuaFunction callback)
+		{
+			IInteractiveMgr myMgr = GetInteractiveMgr(1000);
+			_dBCallback = callback;
+			myMgr.DelDoubleClickBlank(strAxisKeyName, DBAction);
+		}
+
+		//获取鼠标点击层级位置
+		[AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.API_READABLE, FuncNetPro = FUNCNETPRO.NONE)]
+		public bool GetPointWorldPosition(LuaTable table)
+		{
+			var utils = DependencyInjection.Container.Resolve<ILuaInteractiveUtilcs>();		
+			Vector3 pos ;
+			bool ret = utils.GetMousePointWorldPosition(out pos);
+			table["worldPos"] = pos;
+			return ret;
+		}
+
+		[AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.API_READABLE, FuncNetPro = FUNCNETPRO.NONE)]
+		public Vector3 GetMouseScreenPosition()
+		{
+			return SRInputDeviceLib.SRVLInputManager.mousePosition.Value;
+		}
+
+		//可交互行为
+		[AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.API_READABLE, FuncNetPro = FUNCNETPRO.NONE)]
+		public int BindInteractiveWork(LuaFunction callback)
+		{
+			IInteractiveMgr myMgr = GetInteractiveMgr(1000);
+			myMgr.AddInteractiveWork((id, path, type, interactParam) =>
+			{
+				if (callback != null)
+				{
+					callback.Call(this.Owner.insTable, id, path, type, interactParam);
+				}
+			});
+			return 1000;
+		}
+		[AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.API_READABLE, FuncNetPro = FUNCNETPRO.NONE)]
+		public void RemoveInteractiveWork(LuaFunction callback)
+		{
+			IInteractiveMgr myMgr = GetInteractiveMgr(1000);
+			myMgr.RemoveInteractiveWork((id, path, type) =>
+			{
+				if (callback != null)
+				{
+					callback.Call(this.Owner.insTable, id, path, type);
+				}
+			});
+		}
+	}
+}
