@@ -4,14 +4,14 @@ using System.Collections.Generic;
 using UnityEngine;
 namespace SolvaDor
 {
-    public class LuaConvertEx
+    public static class LuaConvertEx
     {
         /// <summary>
         /// 将LuaTable转换为数组
         /// </summary>
         /// <typeparam name="T">数组内类型 支持 double string LuaTable 其他lua类</typeparam>
         /// <param name="table">LuaTable</param>
-        public static T[] LuaTable2Array<T>(LuaTable table)
+        public static T[] LuaTable2Array<T>(this LuaTable table)
         {
             if (table == null || table.Values == null || table.Values.Count <= 0) return null;
             var convert = table.Values;

@@ -5,7 +5,6 @@ using NLua;
 using System.Collections.Generic;
 using SRInputDeviceLib;
 using UnityEngine;
-using UnityEngine.Scripting.APIUpdating;
 
 namespace AgentSystemExtension
 {
