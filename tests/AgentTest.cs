@@ -31,6 +31,10 @@ public abstract class AgentTest
 
     protected object Got(string name) => lua["got." + name];
 
+    /// <summary>The performance behind the interactive id that the Lua global id holds.</summary>
+    protected SRInteractivePerformance Performance<T>() where T : ISRPerformance
+        => (SRInteractivePerformance)(object)SRPerformanceFacade.GetPerformance<T>(System.Convert.ToInt32(lua["id"]));
+
     protected static void Raise(GameObject obj, SRInteractiveData data = null, string key = "mastercontrol0")
         => SRPerformanceFacade.Raise(obj, key, data ?? new SRInteractiveData());
 }

@@ -445,6 +445,8 @@ namespace SolvaDor
 
         public void SetTypeOfGetMoveSpeed(int id, int nType)
         {
+            var com = SRPerformanceFacade.GetPerformance<ISRMoveComponent>(id);
+            if (com != null) com.SetTypeOfGetMoveSpeed(nType);
         }
 
         public void AddInteractiveWork(Action<ulong, string, string, string> action)
