@@ -18,6 +18,7 @@ namespace SolvaDor
         public Action<SRInteractiveData> Callback;
         Action ClickBlankAction;
         Action DBClickBlankAction;
+        Action<SRInteractiveData> InteractiveWorkAction;
         public SRInteractiveData data { get; set; }
         public void SetInteractiveComponentControl<T>(int id, bool bEnable) where T : ISRPerformance
         {
@@ -468,29 +469,13 @@ namespace SolvaDor
                 }
                 this.data = null;
             };
+            InteractiveWorkAction = dele;
             SRPerformanceFacade.AddInteractiveOnWork(dele);
         }
 
         public void RemoveInteractiveWork(Action<ulong, string, string> action)
         {
-            Action<SRInteractiveData> dele = delegate (SRInteractiveData data)
-            {
-                var tAgent = AgentSystem.AgentSystem.singleton.manager.GetAgentByObj(data.m_goInteractiveObj);
-                ulong id = 0;
-                if (tAgent != null)
-                {
-                    id = (ulong)tAgent.id;
-                }
-                string path = data.m_strPath;
-                string type = data.m_strInteractiveType;
-                this.data = data;
-                if (action != null)
-                {
-                    action(id, path, type);
-                }
-                this.data = null;
-            };
-            SRPerformanceFacade.RemoveInteractiveOnWork(dele);
+            SRPerformanceFacade.RemoveInteractiveOnWork(InteractiveWorkAction);
         }
 
         public void SetSupport(int nInteractiveId, SupportDevice device)
@@ -550,7 +535,7 @@ namespace SolvaDor
 
         public void SetGlobalIgnoreTagName(string tagName)
         {
-           
+            SRPerformanceFacade.PerformanceFactoryMgr.GlobalIgnoreTagName = tagName;
         }
 
         public void ForceRefreshBounds(int interactiveId)
