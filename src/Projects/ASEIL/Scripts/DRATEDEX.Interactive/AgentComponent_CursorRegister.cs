@@ -27,7 +27,9 @@ namespace AgentSystemExtension
                     callback.Call(Owner.insTable, objPath, eventType, ScreenPos, WorldPos, strParam);
             };
             IInteractiveMgr interactive_mgr = Autofac.DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            return interactive_mgr.AddPerformanceInteractive<ISRCursorComponent>(m_data);
+            int interactiveId = interactive_mgr.AddPerformanceInteractive<ISRCursorComponent>(m_data);
+            interactive_mgr.SetCallBack<ISRCursorComponent>(interactiveId, m_data);
+            return interactiveId;
         }
 
 
