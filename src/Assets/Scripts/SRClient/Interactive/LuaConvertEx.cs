@@ -21,6 +21,8 @@ namespace SolvaDor
             {
                 if (val is T)
                     array[i] = (T)val;
+                else if (val is long && typeof(T) == typeof(double))
+                    array[i] = (T)(object)ConvertDouble2Template<double>(val);
                 else
                     array[i] = default(T);
                 i++;
@@ -51,7 +53,7 @@ namespace SolvaDor
                 {
                     if (isTKeyNumber)
                     {
-                        if (!(key is double))
+                        if (!(key is double || key is long))
                         {
                             Debug.LogError("LuaTable2Dictionary Error!Key's type is not double!");
                             return null;
@@ -68,7 +70,7 @@ namespace SolvaDor
                     var value = table[key];
                     if (isTValueNumber)
                     {
-                        if (!(value is double))
+                        if (!(value is double || value is long))
                         {
                             Debug.LogError("LuaTable2Dictionary Error!Value's type is not double!");
                             return null;
@@ -83,11 +85,11 @@ namespace SolvaDor
                         }
                     }
                     if (isTKeyNumber && isTValueNumber)
-                        dictionary.Add(ConvertDouble2Template<TKey>((double)key), ConvertDouble2Template<TValue>((double)value));
+                        dictionary.Add(ConvertDouble2Template<TKey>(key), ConvertDouble2Template<TValue>(value));
                     else if (isTKeyNumber)
-                        dictionary.Add(ConvertDouble2Template<TKey>((double)key), (TValue)value);
+                        dictionary.Add(ConvertDouble2Template<TKey>(key), (TValue)value);
                     else if (isTValueNumber)
-                        dictionary.Add((TKey)key, ConvertDouble2Template<TValue>((double)value));
+                        dictionary.Add((TKey)key, ConvertDouble2Template<TValue>(value));
                     else
                         dictionary.Add((TKey)key, (TValue)value);
                 }

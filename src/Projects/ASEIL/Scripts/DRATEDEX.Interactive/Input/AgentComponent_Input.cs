@@ -165,6 +165,12 @@ namespace AgentSystemExtension
         }
 
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.EXPORT, FuncNetPro = FUNCNETPRO.NONE)]
+        public void BindButtonUp(LuaFunction luaFunc, string ButtonName)
+        {
+            AddButtonBinding(buttonUpDelegateDict, luaFunc, ButtonName);
+        }
+
+        [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.EXPORT, FuncNetPro = FUNCNETPRO.NONE)]
         public void BindButtonHold(LuaFunction luaFunc, string ButtonName)
         {
             AddButtonBinding(buttonHoldDelegateDict, luaFunc, ButtonName);
@@ -273,7 +279,7 @@ namespace AgentSystemExtension
                 {
                     for (int i = 0; i < actionBindings.Count; i++)
                     {
-                        if (actionBindings[i] == luaFunc)
+                        if (actionBindings[i].Equals(luaFunc))
                         {
                             actionBindings.RemoveAt(i);
                             i--;
