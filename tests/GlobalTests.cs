@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Autofac;
+using SolvaDor;
 using SRInputDeviceLib;
 using SRInputInteractiveLib;
 using SRInputPerformanceLib;
@@ -107,5 +108,15 @@ public class GlobalTests : AgentTest
         Assert.True(SRPerformanceFacade.PerformanceFactoryMgr.GlobalEnableClimb);
         Assert.Equal("VR", SRPerformanceFacade.PlatformMode);
         Assert.Equal("IgnoreRaycast", SRPerformanceFacade.PerformanceFactoryMgr.GlobalIgnoreTagName);
+    }
+}
+
+public class ContainerTests
+{
+    [Fact]
+    public void Container_shares_one_manager_and_gives_a_new_interaction_info_at_each_resolve()
+    {
+        Assert.Same(DependencyInjection.Container.Resolve<IInteractiveMgr>(), DependencyInjection.Container.Resolve<IInteractiveMgr>());
+        Assert.NotSame(DependencyInjection.Container.Resolve<ILuaInteractiveInfo>(), DependencyInjection.Container.Resolve<ILuaInteractiveInfo>());
     }
 }

@@ -58,7 +58,7 @@ public class InputConvertTests : AgentTest
     }
 
     [Fact]
-    public void Lua_tables_convert_to_arrays_and_dictionaries_and_keys_of_another_type_give_null()
+    public void Lua_tables_convert_to_arrays_and_dictionaries_and_keys_or_values_of_another_type_give_null()
     {
         var table = (LuaTable)Lua("return {'a', 'b'}");
         Assert.Equal(new[] { "a", "b" }, table.LuaTable2Array<string>());
@@ -69,5 +69,6 @@ public class InputConvertTests : AgentTest
         Assert.Equal(3.0, dictionary[2]);
 
         Assert.Null(LuaConvertEx.LuaTable2Dictionary<int, double>((LuaTable)Lua("return {a = 2.5}")));
+        Assert.Null(LuaConvertEx.LuaTable2Dictionary<int, double>((LuaTable)Lua("return {[1] = 'x'}")));
     }
 }
