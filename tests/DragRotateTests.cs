@@ -49,8 +49,7 @@ public class DragRotateTests : AgentTest
         var lid = Child("Lid");
         var other = new Agent { id = 2, agentObj = new GameObject("Other") };
         AgentSystem.AgentSystem.singleton.manager.Register(other);
-        Lua(Recorder + @"import('Stubs', 'UnityEngine')
-              d = self.InteractiveDragEx
+        Lua(Recorder + @"d = self.InteractiveDragEx
               id = d:AddDrag(agent.id, 'Lid', '')
               d:OnDrag(id, 'mastercontrol0', rec('drag'))
               d:SetBounds(id, Vector3(1, 1, 1), Vector3(2, 2, 2))
