@@ -35,6 +35,15 @@ public class OwnObjectCursorTests : AgentTest
         Lua("self.Event:OnClickFunc('each', each)");
         Raise(agent.agentObj);
         Assert.Equal(4.0, Got("each"));
+
+        // after RemoveClickComponent a new handler brings the click back; a handler may register another one
+        Lua(@"self.Event:RemoveClickComponent()
+              self.Event:OnClickFunc('more', function() got.more = true; self.Event:OnceClickFunc(once) end)");
+        Raise(agent.agentObj);
+        Assert.Equal(true, Got("more"));
+        Assert.Equal(5.0, Got("each"));
+        Raise(agent.agentObj);
+        Assert.Equal(2.0, Got("once"));
     }
 
     [Fact]

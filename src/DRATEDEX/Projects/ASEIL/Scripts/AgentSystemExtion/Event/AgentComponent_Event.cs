@@ -66,7 +66,7 @@ namespace AgentSystemExtension
         private void CallBack(SRInteractiveData interactiveData)
         {
             useleseList.Clear();
-            foreach (var pair in _eventDict)
+            foreach (var pair in _eventDict.ToList())
             {
                 if (pair.Value == null)
                     continue;
@@ -91,6 +91,7 @@ namespace AgentSystemExtension
         public void RemoveClickComponent()
         {
             SRPerformanceFacade.DelPerformance<ISRClickComponent>(this.Owner.agentObj);
+            clickId = 0;
         }
 
         private void OnEventCallback(EventData data)
