@@ -45,6 +45,23 @@ public class InputConvertTests : AgentTest
             SRVLInputManager.buttonsUp.Clear();
             SRVLInputManager.buttonsDown.Add("Fire");
             Assert.Equal("MouseX=0 ", Frame());
+
+            // a button callback may unbind itself and bind another button
+            Lua(@"function once() log('once') i:UnBindButtonDown(once, 'Fire') i:BindButtonDown(fire, 'Jump') end
+                  i:BindButtonDown(once, 'Fire')");
+            Assert.Equal("MouseX=0 once ", Frame());
+            Assert.Equal("MouseX=0 ", Frame());
+
+            // a key or axis callback may bind another one
+            Lua(@"i:BindKeyDown(function() i:BindKeyDown(fire, 'Space') end, 'Space')
+                  i:BindMouseAxis(function() i:BindMouseAxis(log, 'MouseY') end, 'MouseX')");
+            SRVLInputManager.keysDown.Add(VLKeyCode.Space);
+            Assert.Equal("down:Space MouseX=0 ", Frame());
+
+            // another agent's input component does not call this agent's axis binding
+            Lua("got.log = ''");
+            AgentHost.Start().lua.DoString("self.Input:OnUpdate(0.02)");
+            Assert.Equal("", Got("log"));
         }
         finally
         {

@@ -3,6 +3,7 @@ using AgentAttributeInCSharp;
 using AgentSystem;
 using NLua;
 using System.Collections.Generic;
+using System.Linq;
 using SRInputDeviceLib;
 using UnityEngine;
 
@@ -17,7 +18,7 @@ namespace AgentSystemExtension
         private Dictionary<string, List<LuaFunction>> buttonUpDelegateDict = new Dictionary<string, List<LuaFunction>>();
         private Dictionary<string, List<LuaFunction>> buttonHoldDelegateDict = new Dictionary<string, List<LuaFunction>>();
 
-        private static Dictionary<string, List<InputAxisDelegate>> axesDict = new Dictionary<string, List<InputAxisDelegate>>();
+        private Dictionary<string, List<InputAxisDelegate>> axesDict = new Dictionary<string, List<InputAxisDelegate>>();
 
         public Vector2 dir = new Vector2(0f,0f);
         public delegate void InputAxisDelegate(string name, float value);
@@ -62,22 +63,22 @@ namespace AgentSystemExtension
 
         public void ActionInput()
         {
-            foreach (var keyCodeAndDelegate in keyDownDelegateDict)
+            foreach (var keyCodeAndDelegate in keyDownDelegateDict.ToList())
             {
                 if (SRVLInputManager.GetKeyDown(keyCodeAndDelegate.Key,-1))
                 {
-                    foreach (var inputKeyDelegate in keyCodeAndDelegate.Value)
+                    foreach (var inputKeyDelegate in keyCodeAndDelegate.Value.ToList())
                     {
                         inputKeyDelegate.Invoke(keyCodeAndDelegate.Key); 
                     }
                 }
             }
 
-            foreach (var keyCodeAndDelegate in keyUpDelegateDict)
+            foreach (var keyCodeAndDelegate in keyUpDelegateDict.ToList())
             {
                 if (SRVLInputManager.GetKeyUp(keyCodeAndDelegate.Key,-1))
                 {
-                    foreach (var inputKeyDelegate in keyCodeAndDelegate.Value)
+                    foreach (var inputKeyDelegate in keyCodeAndDelegate.Value.ToList())
                     {
                         inputKeyDelegate.Invoke(keyCodeAndDelegate.Key);
                     }
@@ -87,10 +88,10 @@ namespace AgentSystemExtension
 
         public void AxisInput()
         {
-            foreach (var axesPair in axesDict)
+            foreach (var axesPair in axesDict.ToList())
             {
                 float axisValue = SRVLInputManager.GetAxis(axesPair.Key,-1);
-                foreach (var inputAxisDelegate in axesPair.Value)
+                foreach (var inputAxisDelegate in axesPair.Value.ToList())
                 {
                     inputAxisDelegate.Invoke(axesPair.Key, axisValue);
                 }
@@ -99,33 +100,33 @@ namespace AgentSystemExtension
 
         public void ButtonInput()
         {
-            foreach (var keyCodeAndDelegate in buttonDownDelegateDict)
+            foreach (var keyCodeAndDelegate in buttonDownDelegateDict.ToList())
             {
                 if (SRVLInputManager.GetButtonDown(keyCodeAndDelegate.Key,-1,-1))
                 {
-                    foreach (var inputKeyDelegate in keyCodeAndDelegate.Value)
+                    foreach (var inputKeyDelegate in keyCodeAndDelegate.Value.ToList())
                     {
                         inputKeyDelegate.Call(this.Owner.insTable);
                     }
                 }
             }
 
-            foreach (var keyCodeAndDelegate in buttonUpDelegateDict)
+            foreach (var keyCodeAndDelegate in buttonUpDelegateDict.ToList())
             {
                 if (SRVLInputManager.GetButtonUp(keyCodeAndDelegate.Key,-1,-1))
                 {
-                    foreach (var inputKeyDelegate in keyCodeAndDelegate.Value)
+                    foreach (var inputKeyDelegate in keyCodeAndDelegate.Value.ToList())
                     {
                         inputKeyDelegate.Call(this.Owner.insTable);
                     }
                 }
             }
 
-            foreach (var keyCodeAndDelegate in buttonHoldDelegateDict)
+            foreach (var keyCodeAndDelegate in buttonHoldDelegateDict.ToList())
             {
                 if (SRVLInputManager.GetButton(keyCodeAndDelegate.Key,-1,-1))
                 {
-                    foreach (var inputKeyDelegate in keyCodeAndDelegate.Value)
+                    foreach (var inputKeyDelegate in keyCodeAndDelegate.Value.ToList())
                     {
                         inputKeyDelegate.Call(this.Owner.insTable);
                     }
@@ -290,7 +291,7 @@ namespace AgentSystemExtension
         }
 
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.EXPORT, FuncNetPro = FUNCNETPRO.NONE)]
-        public static void RemoveMouseAxisBinding(InputAxisDelegate luaFunc, params string[] axes)
+        public void RemoveMouseAxisBinding(InputAxisDelegate luaFunc, params string[] axes)
         {
             foreach (string axe in axes)
             {
