@@ -37,10 +37,11 @@ public class DragRotateTests : AgentTest
         Assert.Equal("lid", Got("d"));
 
         Lua(@"d:DeleteDrag(id) got = {}
-              id = d:AddAutoReleaseDrag(agent.id, 'Lid', '')
+              id = d:AddAutoReleaseDrag(agent.id, 'Lid', 'auto')
               d:OnDrag(id, 'mastercontrol0', rec('drag'))");
         RaisePhases(lid, "BeginMove", "Moving");
         Assert.Equal("drag:Moving ", Got("log"));
+        Assert.Equal("auto", Got("d"));
     }
 
     [Fact]

@@ -1,3 +1,5 @@
+using Autofac;
+using SolvaDor;
 using SRInputInteractiveLib;
 using UnityEngine;
 using Xunit;
@@ -16,6 +18,14 @@ public class ObjectInteractionTests : AgentTest
         Assert.Equal("Handle", Got("path"));
         Assert.Equal("door", Got("param"));
         Assert.Equal(3f, ((Vector3)Got("world")).z);
+
+        // a second SetCallBack for the same id and key with a new info replaces the first one's handlers
+        var info = DependencyInjection.Container.Resolve<ILuaInteractiveInfo>();
+        string path = null;
+        info.OnClick = (p, type, screen, world, param) => path = p;
+        DependencyInjection.Container.Resolve<IInteractiveMgr>().SetCallBack<ISRClickComponent>(System.Convert.ToInt32(lua["id"]), info, "mastercontrol0");
+        Raise(handle);
+        Assert.Equal("Handle", path);
 
         Lua("self.InteractiveClickEx:DeleteClickComponent(id)");
         Raise(handle);

@@ -34,6 +34,7 @@ namespace AgentSystemExtension
             var info = DependencyInjection.Container.Resolve<ILuaInteractiveInfo>(); ;
             info.root = agent.agentObj;
             info.objPath = objpath;
+            info.strParam = strParam;
             return DependencyInjection.Container.Resolve<IInteractiveMgr>().AddPerformanceAutoRelesolvaDor<SRInputInteractiveLib.ISRMoveComponent>(info);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]

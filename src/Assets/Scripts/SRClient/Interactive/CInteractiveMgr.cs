@@ -52,7 +52,7 @@ namespace SolvaDor
             var tran = (info.objPath != null && info.objPath != "") ? info.root.transform.FindChild(info.objPath) : info.root.transform;
             var obj = tran.gameObject;
             int id;
-            var com = SRPerformanceFacade.CreatePerformance<T>(obj, info.objPath, out id);
+            var com = SRPerformanceFacade.CreatePerformance<T>(obj, info.objPath, info.strParam, out id);
 
             return id;
         }
@@ -144,11 +144,8 @@ namespace SolvaDor
 
             };
             var key2 = id.ToString() + typeof(T).ToString();
-            if (!dataDict.ContainsKey(key2))
-            {
-                Callback = callback;
-                dataDict.Add(key2, Callback);
-            }
+            Callback = callback;
+            dataDict[key2] = Callback;
             var component = SRPerformanceFacade.GetPerformance<T>(id);
             if (component != null) component.SetCallBack(key, dataDict[key2]);
         }
