@@ -52,14 +52,30 @@ public class GlobalTests : AgentTest
             c:BindDoubleClickBlank('mastercontrol0', double)
             return c:BindClickBlank('mastercontrol0', click)"));
 
-        SRPerformanceFacade.RaiseClickBlank("mastercontrol0", new SRInteractiveData());
-        SRPerformanceFacade.RaiseDoubleClickBlank("mastercontrol0", new SRInteractiveData());
-        Lua("c:RemoveClickBlank('mastercontrol0', click) c:RemoveDoubleClickBlank('mastercontrol0', double)");
-        SRPerformanceFacade.RaiseClickBlank("mastercontrol0", new SRInteractiveData());
-        SRPerformanceFacade.RaiseDoubleClickBlank("mastercontrol0", new SRInteractiveData());
+        // another agent binds under another key; each key calls its own, also after the other removes its own
+        var other = AgentHost.Start().lua;
+        other.DoString(@"got = {} c = self.InteractiveCommon
+            function click() got.clicks = (got.clicks or 0) + 1 end
+            function double() got.doubles = (got.doubles or 0) + 1 end
+            c:BindClickBlank('mastercontrol1', click) c:BindDoubleClickBlank('mastercontrol1', double)");
+        RaiseBlanks("mastercontrol0");
+        RaiseBlanks("mastercontrol1");
+        other.DoString("c:RemoveClickBlank('mastercontrol1', click) c:RemoveDoubleClickBlank('mastercontrol1', double)");
+        RaiseBlanks("mastercontrol0");
+        RaiseBlanks("mastercontrol1");
+        Assert.Equal((1.0, 1.0), (other["got.clicks"], other["got.doubles"]));
 
-        Assert.Equal(1.0, Got("clicks"));
-        Assert.Equal(1.0, Got("doubles"));
+        Lua("c:RemoveClickBlank('mastercontrol0', click) c:RemoveDoubleClickBlank('mastercontrol0', double)");
+        RaiseBlanks("mastercontrol0");
+
+        Assert.Equal(2.0, Got("clicks"));
+        Assert.Equal(2.0, Got("doubles"));
+    }
+
+    static void RaiseBlanks(string key)
+    {
+        SRPerformanceFacade.RaiseClickBlank(key, new SRInteractiveData());
+        SRPerformanceFacade.RaiseDoubleClickBlank(key, new SRInteractiveData());
     }
 
     [Fact]
@@ -76,9 +92,11 @@ public class GlobalTests : AgentTest
         Assert.Equal(nameof(ISRClickComponent), Got("type"));
         Assert.Equal("door", Got("param"));
 
-        Lua("self.InteractiveCommon:RemoveInteractiveWork(work) got = {}");
+        Lua(@"self.InteractiveCommon:BindInteractiveWork(function(s, id, path) got.path2 = path end)
+              self.InteractiveCommon:RemoveInteractiveWork(work) got = {}");
         Raise(handle);
         Assert.Null(Got("path"));
+        Assert.Equal("Handle", Got("path2"));
     }
 
     [Fact]

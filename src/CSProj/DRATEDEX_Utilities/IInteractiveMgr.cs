@@ -62,7 +62,7 @@ namespace SolvaDor
         void DelDoubleClickBlank(string key, Action action);
         void AddInteractiveWork(Action<ulong, string, string, string> action);
 
-        void RemoveInteractiveWork(Action<ulong, string, string> action);
+        void RemoveInteractiveWork(Action<ulong, string, string, string> action);
 
         void AddKeysClick(HashSet<VLKeyCode> keycodes, Action<string, float> action);
         void DelKeysClick(HashSet<VLKeyCode> keycodes);

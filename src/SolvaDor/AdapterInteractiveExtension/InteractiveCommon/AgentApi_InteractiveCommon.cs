@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using AgentAttributeInCSharp;
 using SolvaDor;
 using Autofac;
@@ -11,6 +13,7 @@ namespace AgentSystemExtension
 	{
 		private LuaFunction _callback;
 		private LuaFunction _dBCallback;
+		private List<KeyValuePair<LuaFunction, Action<ulong, string, string, string>>> _workActions = new List<KeyValuePair<LuaFunction, Action<ulong, string, string, string>>>();
 		//绑定点击背景消息
 		[AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.API_READABLE, FuncNetPro = FUNCNETPRO.NONE)]
 		public int BindClickBlank(string strAxisKeyName, LuaFunction callback)
@@ -79,26 +82,26 @@ namespace AgentSystemExtension
 		public int BindInteractiveWork(LuaFunction callback)
 		{
 			IInteractiveMgr myMgr = GetInteractiveMgr(1000);
-			myMgr.AddInteractiveWork((id, path, type, interactParam) =>
+			Action<ulong, string, string, string> action = (id, path, type, interactParam) =>
 			{
 				if (callback != null)
 				{
 					callback.Call(this.Owner.insTable, id, path, type, interactParam);
 				}
-			});
+			};
+			_workActions.Add(new KeyValuePair<LuaFunction, Action<ulong, string, string, string>>(callback, action));
+			myMgr.AddInteractiveWork(action);
 			return 1000;
 		}
 		[AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.API_READABLE, FuncNetPro = FUNCNETPRO.NONE)]
 		public void RemoveInteractiveWork(LuaFunction callback)
 		{
 			IInteractiveMgr myMgr = GetInteractiveMgr(1000);
-			myMgr.RemoveInteractiveWork((id, path, type) =>
+			foreach (var work in _workActions.FindAll(pair => Equals(pair.Key, callback)))
 			{
-				if (callback != null)
-				{
-					callback.Call(this.Owner.insTable, id, path, type);
-				}
-			});
+				_workActions.Remove(work);
+				myMgr.RemoveInteractiveWork(work.Value);
+			}
 		}
 	}
 }

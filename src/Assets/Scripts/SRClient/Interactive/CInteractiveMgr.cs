@@ -16,9 +16,9 @@ namespace SolvaDor
         Dictionary<string, Action<SRInteractiveData>> dataDict = new Dictionary<string, Action<SRInteractiveData>>();
 
         public Action<SRInteractiveData> Callback;
-        Action ClickBlankAction;
-        Action DBClickBlankAction;
-        Action<SRInteractiveData> InteractiveWorkAction;
+        Dictionary<Action, Action<SRInteractiveData>> ClickBlankAction = new Dictionary<Action, Action<SRInteractiveData>>();
+        Dictionary<Action, Action<SRInteractiveData>> DBClickBlankAction = new Dictionary<Action, Action<SRInteractiveData>>();
+        Dictionary<Action<ulong, string, string, string>, Action<SRInteractiveData>> InteractiveWorkAction = new Dictionary<Action<ulong, string, string, string>, Action<SRInteractiveData>>();
         public SRInteractiveData data { get; set; }
         public void SetInteractiveComponentControl<T>(int id, bool bEnable) where T : ISRPerformance
         {
@@ -240,49 +240,45 @@ namespace SolvaDor
             if (com != null) com.SetCriticalAngle(angle);
         }
 
-        void ActionClickBlank(SRInteractiveData data)
+        void ActionClickBlank(SRInteractiveData data, Action action)
         {
             this.data = data;
-            if (ClickBlankAction != null)
-            {
-                ClickBlankAction();
-            }
+            action();
         }
         public void AddClickBlank(string key, Action action)
         {
-            ClickBlankAction = action;
-            Action<SRInteractiveData> act = ActionClickBlank;
+            Action<SRInteractiveData> act;
+            if (!ClickBlankAction.TryGetValue(action, out act))
+                ClickBlankAction.Add(action, act = data => ActionClickBlank(data, action));
             SRPerformanceFacade.AddClickBlank(key, act);
         }
 
         public void DelClickBlank(string key, Action action)
         {
-            ClickBlankAction = action;
-            Action<SRInteractiveData> act = ActionClickBlank;
-            SRPerformanceFacade.DelClickBlank(key, act);
+            Action<SRInteractiveData> act;
+            if (ClickBlankAction.TryGetValue(action, out act))
+                SRPerformanceFacade.DelClickBlank(key, act);
         }
 
-        void ActionDBClickBlank(SRInteractiveData data)
+        void ActionDBClickBlank(SRInteractiveData data, Action action)
         {
             this.data = data;
-            if (DBClickBlankAction != null)
-            {
-                DBClickBlankAction();
-            }
+            action();
         }
 
         public void AddDoubleClickBlank(string key, Action action)
         {
-            DBClickBlankAction = action;
-            Action<SRInteractiveData> act = ActionDBClickBlank;
+            Action<SRInteractiveData> act;
+            if (!DBClickBlankAction.TryGetValue(action, out act))
+                DBClickBlankAction.Add(action, act = data => ActionDBClickBlank(data, action));
             SRPerformanceFacade.AddDoubleClickBlank(key, act);
         }
 
         public void DelDoubleClickBlank(string key, Action action)
         {
-            DBClickBlankAction = action;
-            Action<SRInteractiveData> act = ActionDBClickBlank;
-            SRPerformanceFacade.DelDoublicClickBlank(key, act);
+            Action<SRInteractiveData> act;
+            if (DBClickBlankAction.TryGetValue(action, out act))
+                SRPerformanceFacade.DelDoublicClickBlank(key, act);
         }
 
         public void AddKeysClick(HashSet<VLKeyCode> keycodes, Action<string, float> action)
@@ -466,13 +462,15 @@ namespace SolvaDor
                 }
                 this.data = null;
             };
-            InteractiveWorkAction = dele;
+            InteractiveWorkAction[action] = dele;
             SRPerformanceFacade.AddInteractiveOnWork(dele);
         }
 
-        public void RemoveInteractiveWork(Action<ulong, string, string> action)
+        public void RemoveInteractiveWork(Action<ulong, string, string, string> action)
         {
-            SRPerformanceFacade.RemoveInteractiveOnWork(InteractiveWorkAction);
+            Action<SRInteractiveData> dele;
+            if (InteractiveWorkAction.Remove(action, out dele))
+                SRPerformanceFacade.RemoveInteractiveOnWork(dele);
         }
 
         public void SetSupport(int nInteractiveId, SupportDevice device)
