@@ -36,7 +36,7 @@ namespace SolvaDor
             return id;
         }
 
-        public int AddAutoRelesolvaDor<T>(ILuaInteractiveInfo info) where T : ISRPerformance
+        public int AddAutoReleaseDrag<T>(ILuaInteractiveInfo info) where T : ISRPerformance
         {
             var tran = (info.objPath != null && info.objPath != "") ? info.root.transform.FindChild(info.objPath) : info.root.transform;
             var obj = tran.gameObject;
@@ -47,7 +47,7 @@ namespace SolvaDor
             return id;
         }
 
-        public int AddPerformanceAutoRelesolvaDor<T>(ILuaInteractiveInfo info) where T : ISRPerformance
+        public int AddPerformanceAutoReleaseDrag<T>(ILuaInteractiveInfo info) where T : ISRPerformance
         {
             var tran = (info.objPath != null && info.objPath != "") ? info.root.transform.FindChild(info.objPath) : info.root.transform;
             var obj = tran.gameObject;

@@ -14,9 +14,9 @@ namespace SolvaDor
 
         int AddPerformanceInteractive<T> (ILuaInteractiveInfo info) where T : ISRPerformance;
 
-        int AddAutoRelesolvaDor<T>(ILuaInteractiveInfo info) where T : ISRPerformance;
+        int AddAutoReleaseDrag<T>(ILuaInteractiveInfo info) where T : ISRPerformance;
 
-        int AddPerformanceAutoRelesolvaDor<T>(ILuaInteractiveInfo info) where T : ISRPerformance;
+        int AddPerformanceAutoReleaseDrag<T>(ILuaInteractiveInfo info) where T : ISRPerformance;
 
         void SetCallBack<T> (int id, ILuaInteractiveInfo info, string key = "") where T : ISRPerformance;
 

@@ -35,7 +35,7 @@ namespace AgentSystemExtension
             info.root = agent.agentObj;
             info.objPath = objpath;
             info.strParam = strParam;
-            return DependencyInjection.Container.Resolve<IInteractiveMgr>().AddPerformanceAutoRelesolvaDor<SRInputInteractiveLib.ISRMoveComponent>(info);
+            return DependencyInjection.Container.Resolve<IInteractiveMgr>().AddPerformanceAutoReleaseDrag<SRInputInteractiveLib.ISRMoveComponent>(info);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void OnBeginDrag(int nInterativeObjId, string strAxisKeyName, NLua.LuaFunction callback)
