@@ -220,11 +220,11 @@ namespace SolvaDor
                 com.SetMutilHandleControlSupport(isSupport);
         }
 
-        public void SetRotateOffset(int id, float angel)
+        public void SetRotateOffset(int id, float angle)
         {
 
             var com = SRPerformanceFacade.GetPerformance<ISRRotateComponent>(id);
-            if (com != null) com.SetRotateOffset(angel);
+            if (com != null) com.SetRotateOffset(angle);
         }
 
         public void SetRotateAxies(int id, int rotateAxies)
@@ -396,22 +396,22 @@ namespace SolvaDor
             com?.ClearClimbIgnoreList();
         }
 
-        public void SetRotateOffsetAngle(ulong id, string objpath, int rotateAxies, Vector3 v3Offeset)
+        public void SetRotateOffsetAngle(ulong id, string objpath, int rotateAxies, Vector3 v3Offset)
         {
             var agent = AgentSystem.AgentSystem.singleton.manager.GetAgentById((int)id);
             var tran = agent.agentObj.transform.FindChild(objpath);
-            var socpe = tran.eulerAngles;
+            var angles = tran.eulerAngles;
             if (rotateAxies == 0)
             {
-                tran.eulerAngles = new Vector3(socpe.x, socpe.y, socpe.z + v3Offeset.z);
+                tran.eulerAngles = new Vector3(angles.x, angles.y, angles.z + v3Offset.z);
             }
             else if (rotateAxies == 1)
             {
-                tran.eulerAngles = new Vector3(socpe.x, socpe.y + v3Offeset.y, socpe.z);
+                tran.eulerAngles = new Vector3(angles.x, angles.y + v3Offset.y, angles.z);
             }
             else if (rotateAxies == 2)
             {
-                tran.eulerAngles = new Vector3(socpe.x + v3Offeset.x, socpe.y, socpe.z);
+                tran.eulerAngles = new Vector3(angles.x + v3Offset.x, angles.y, angles.z);
             }
         }
 

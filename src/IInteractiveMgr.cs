@@ -50,7 +50,7 @@ namespace SolvaDor
         void SetSupport(int nInteractiveId, SupportDevice device);
         void SetPlaneRotateEnable(int nInteractiveId);
 
-        void SetRotateOffset(int nInteractiveId, float angel);
+        void SetRotateOffset(int nInteractiveId, float angle);
 
         void RemoveInteractive<T>(int id) where T : ISRPerformance;
 
@@ -83,7 +83,7 @@ namespace SolvaDor
 
         void EnableDragTimespeed(int id, bool enable);
 
-        void SetRotateOffsetAngle(ulong id, string objpath, int rotateAxies, Vector3 v3offeset);
+        void SetRotateOffsetAngle(ulong id, string objpath, int rotateAxies, Vector3 v3Offset);
 
         int? AddLimitArea(int id,int type,Vector2 min,Vector2 max);
 

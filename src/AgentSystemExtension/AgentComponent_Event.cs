@@ -65,7 +65,7 @@ namespace AgentSystemExtension
 
         private void CallBack(SRInteractiveData interactiveData)
         {
-            useleseList.Clear();
+            uselessList.Clear();
             foreach (var pair in _eventDict.ToList())
             {
                 if (pair.Value == null)
@@ -80,7 +80,7 @@ namespace AgentSystemExtension
                         break;
                     case EventCallBackType.OnceFunction:
                         pair.Value.Function.Call(this.Owner.insTable);
-                        useleseList.Add(pair.Key);
+                        uselessList.Add(pair.Key);
                         break;
                 }
             }
@@ -130,10 +130,10 @@ namespace AgentSystemExtension
                 RefreshClickState();
             }
         }
-        private List<string> useleseList = new List<string>();
+        private List<string> uselessList = new List<string>();
         private void CheckUseless()
         {
-            foreach (var key in useleseList)
+            foreach (var key in uselessList)
             {
                 RemoveDict(key);
             }

@@ -10,7 +10,7 @@ namespace AgentSystemExtension
 {
     public class AgentComponent_InteractiveRotateEx : AgentComponent_InteractiveBase
     {
-        private ILuaInteractiveInfo InteractiveInfoRote =
+        private ILuaInteractiveInfo InteractiveInfoRotate =
             DependencyInjection.Container.Resolve<ILuaInteractiveInfo>();
 
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.Write, FuncNetPro = FUNCNETPRO.Server)]
@@ -30,9 +30,9 @@ namespace AgentSystemExtension
         public void OnRotateBegin(int nInterativeObjId, string strAxisKeyName, LuaFunction callback)
         {
             var interactiveInfo = GetInteractiveInfo(nInterativeObjId);
-            interactiveInfo.OnRotateBegin = (objPath, eventType, value, offset, process, isFocuse, strParam) =>
+            interactiveInfo.OnRotateBegin = (objPath, eventType, value, offset, process, isFocus, strParam) =>
             {
-                callback?.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocuse);
+                callback?.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocus);
             };
 
             var interactiveMgr = GetInteractiveMgr(nInterativeObjId);
@@ -43,9 +43,9 @@ namespace AgentSystemExtension
         public void OnRotating(int nInterativeObjId, string strAxisKeyName, LuaFunction callback)
         {
             var interactiveInfo = GetInteractiveInfo(nInterativeObjId);
-            interactiveInfo.OnRotate = (objPath, eventType, value, offset, process, isFocuse, strParam) =>
+            interactiveInfo.OnRotate = (objPath, eventType, value, offset, process, isFocus, strParam) =>
             {
-                callback?.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocuse);
+                callback?.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocus);
             };
 
             var interactiveMgr = GetInteractiveMgr(nInterativeObjId);
@@ -56,9 +56,9 @@ namespace AgentSystemExtension
         public void OnRotateEnd(int nInterativeObjId, string strAxisKeyName, LuaFunction callback)
         {
             var interactiveInfo = GetInteractiveInfo(nInterativeObjId);
-            interactiveInfo.OnRotateEnd = (objPath, eventType, value, offset, process, isFocuse, strParam) =>
+            interactiveInfo.OnRotateEnd = (objPath, eventType, value, offset, process, isFocus, strParam) =>
             {
-                callback?.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocuse);
+                callback?.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocus);
             };
 
             var interactiveMgr = GetInteractiveMgr(nInterativeObjId);
@@ -109,10 +109,10 @@ namespace AgentSystemExtension
         }
 
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.Write, FuncNetPro = FUNCNETPRO.Server)]
-        public void SetRotateOffsetAngle(UInt64 nInterativeObjId, string objpath, int rotateAxies, Vector3 v3Offeset)
+        public void SetRotateOffsetAngle(UInt64 nInterativeObjId, string objpath, int rotateAxies, Vector3 v3Offset)
         {
             var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            interactiveMgr.SetRotateOffsetAngle(nInterativeObjId, objpath, rotateAxies, v3Offeset);
+            interactiveMgr.SetRotateOffsetAngle(nInterativeObjId, objpath, rotateAxies, v3Offset);
 
         }
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.Write, FuncNetPro = FUNCNETPRO.Server)]
@@ -143,10 +143,10 @@ namespace AgentSystemExtension
         }
 
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.Write, FuncNetPro = FUNCNETPRO.Server)]
-        public void SetRotateOffset(int nInterativeObjId, Single angel)
+        public void SetRotateOffset(int nInterativeObjId, Single angle)
         {
             var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            interactiveMgr.SetRotateOffset(nInterativeObjId, angel);
+            interactiveMgr.SetRotateOffset(nInterativeObjId, angle);
         }
 
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.Write, FuncNetPro = FUNCNETPRO.Server)]

@@ -30,10 +30,10 @@ namespace AgentSystemExtension
         public void OnShakeBegin(int nInterativeObjId, string strAxisKeyName, LuaFunction callback)
         {
             var interactiveInfo = GetInteractiveInfo(nInterativeObjId);
-            interactiveInfo.OnShakeBegin = (objPath, eventType, value, offset, process, isFocuse, strParam) =>
+            interactiveInfo.OnShakeBegin = (objPath, eventType, value, offset, process, isFocus, strParam) =>
             {
                 if (callback != null)
-                    callback.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocuse);
+                    callback.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocus);
             };
             var interactiveMgr = GetInteractiveMgr(nInterativeObjId);
             interactiveMgr.SetCallBack<ISRShakeComponent>(nInterativeObjId, interactiveInfo, strAxisKeyName);
@@ -43,10 +43,10 @@ namespace AgentSystemExtension
         public void OnShake(int nInterativeObjId, string strAxisKeyName, LuaFunction callback)
         {
             var interactiveInfo = GetInteractiveInfo(nInterativeObjId);
-            interactiveInfo.OnShake = (objPath, eventType, value, offset, process, isFocuse, strParam) =>
+            interactiveInfo.OnShake = (objPath, eventType, value, offset, process, isFocus, strParam) =>
             {
                 if (callback != null)
-                    callback.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocuse);
+                    callback.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocus);
             };
             var interactiveMgr = GetInteractiveMgr(nInterativeObjId);
             interactiveMgr.SetCallBack<ISRShakeComponent>(nInterativeObjId, interactiveInfo, strAxisKeyName);
@@ -56,10 +56,10 @@ namespace AgentSystemExtension
         public void OnShakeEnd(int nInterativeObjId, string strAxisKeyName, LuaFunction callback)
         {
             var interactiveInfo = GetInteractiveInfo(nInterativeObjId);
-            interactiveInfo.OnShakeEnd = (objPath, eventType, value, offset, process, isFocuse, strParam) =>
+            interactiveInfo.OnShakeEnd = (objPath, eventType, value, offset, process, isFocus, strParam) =>
             {
                 if (callback != null)
-                    callback.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocuse);
+                    callback.Call(Owner.insTable, objPath, eventType, value, offset, process, isFocus);
             };
             var interactiveMgr = GetInteractiveMgr(nInterativeObjId);
             interactiveMgr.SetCallBack<ISRShakeComponent>(nInterativeObjId, interactiveInfo, strAxisKeyName);
