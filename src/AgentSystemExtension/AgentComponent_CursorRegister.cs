@@ -17,18 +17,18 @@ namespace AgentSystemExtension
         {
             var agent = AgentSystem.AgentSystem.singleton.manager.GetAgentById((int)id);
 
-            ILuaInteractiveInfo m_data = Autofac.DependencyInjection.Container.Resolve<ILuaInteractiveInfo>();
-            m_data.root = agent.agentObj;
-            m_data.objPath = objpath;
+            ILuaInteractiveInfo interactiveInfo = Autofac.DependencyInjection.Container.Resolve<ILuaInteractiveInfo>();
+            interactiveInfo.root = agent.agentObj;
+            interactiveInfo.objPath = objpath;
 
-            m_data.OnClick = (string objPath, string eventType, Vector3 ScreenPos, Vector3 WorldPos, string strParam) =>
+            interactiveInfo.OnClick = (string objPath, string eventType, Vector3 ScreenPos, Vector3 WorldPos, string strParam) =>
             {
                 if (callback != null)
                     callback.Call(Owner.insTable, objPath, eventType, ScreenPos, WorldPos, strParam);
             };
-            IInteractiveMgr interactive_mgr = Autofac.DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            int interactiveId = interactive_mgr.AddPerformanceInteractive<ISRCursorComponent>(m_data);
-            interactive_mgr.SetCallBack<ISRCursorComponent>(interactiveId, m_data);
+            IInteractiveMgr interactiveMgr = Autofac.DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            int interactiveId = interactiveMgr.AddPerformanceInteractive<ISRCursorComponent>(interactiveInfo);
+            interactiveMgr.SetCallBack<ISRCursorComponent>(interactiveId, interactiveInfo);
             return interactiveId;
         }
 
@@ -37,24 +37,24 @@ namespace AgentSystemExtension
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.EXPORT, FuncNetPro = FUNCNETPRO.NONE)]
         public void Set(int id,string type,string name)
         {
-            IInteractiveMgr interactive_mgr = Autofac.DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            interactive_mgr.RegisterComponentCursor(id,type,name);
+            IInteractiveMgr interactiveMgr = Autofac.DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.RegisterComponentCursor(id,type,name);
         }
 
 
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.EXPORT, FuncNetPro = FUNCNETPRO.NONE)]
         public int GetHandIndex(int id)
         {
-            IInteractiveMgr interactive_mgr = Autofac.DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            return interactive_mgr.GetHandIndex(id);
+            IInteractiveMgr interactiveMgr = Autofac.DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            return interactiveMgr.GetHandIndex(id);
         }
 
 
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.EXPORT, FuncNetPro = FUNCNETPRO.NONE)]
         public SRPerformanceCursorViewModel GetViewModel(int id)
         {
-            IInteractiveMgr interactive_mgr = Autofac.DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            return interactive_mgr.GetViewModel(id);
+            IInteractiveMgr interactiveMgr = Autofac.DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            return interactiveMgr.GetViewModel(id);
         }
     }
 }

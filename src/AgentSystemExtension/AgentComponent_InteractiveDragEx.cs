@@ -76,26 +76,26 @@ namespace AgentSystemExtension
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetBounds(int nInterativeObjId, UnityEngine.Vector3 center, UnityEngine.Vector3 size)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetMoveBounds(nInterativeObjId, center, size);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetMoveBounds(nInterativeObjId, center, size);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetMovePlane(int nInterativeObjId, int planeType, UnityEngine.Vector3 point)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetMovePlane(nInterativeObjId, planeType, point);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetMovePlane(nInterativeObjId, planeType, point);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetMovePlane(int nInterativeObjId, UnityEngine.Vector3 normal, UnityEngine.Vector3 point)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetMovePlane(nInterativeObjId, normal, point);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetMovePlane(nInterativeObjId, normal, point);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetEnable(int nInterativeObjId, bool bEnable)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetInteractiveComponentControl<SRInputInteractiveLib.ISRMoveComponent>(nInterativeObjId, bEnable);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetInteractiveComponentControl<SRInputInteractiveLib.ISRMoveComponent>(nInterativeObjId, bEnable);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void DeleteDrag(int nInterativeObjId)
@@ -105,8 +105,8 @@ namespace AgentSystemExtension
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetMoveComponentClimbEnable(int nInterativeObjId, bool enable)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetMoveComponentClimbEnable(nInterativeObjId, enable);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetMoveComponentClimbEnable(nInterativeObjId, enable);
         }
 
         /// <summary>
@@ -117,46 +117,46 @@ namespace AgentSystemExtension
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public int? AddLimitArea(int nInterativeObjId, int type, UnityEngine.Vector2 min, UnityEngine.Vector2 max)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            return obj.AddLimitArea(nInterativeObjId, type, min, max);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            return interactiveMgr.AddLimitArea(nInterativeObjId, type, min, max);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void RemoveLimitArea(int nInterativeObjId, int areaId)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.RemoveLimitArea(nInterativeObjId, areaId);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.RemoveLimitArea(nInterativeObjId, areaId);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void RefreshLimitArea(int nInterativeObjId)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.RefreshLimitArea(nInterativeObjId);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.RefreshLimitArea(nInterativeObjId);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void ClearLimitArea(int nInterativeObjId)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.ClearLimitArea(nInterativeObjId);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.ClearLimitArea(nInterativeObjId);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void AddIgnoreObject(int nInterativeObjId, ulong targetId)
         {
             var agent = AgentSystem.AgentSystem.singleton.manager.GetAgentById((int)targetId);
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.AddIgnoreObject(nInterativeObjId, agent.agentObj);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.AddIgnoreObject(nInterativeObjId, agent.agentObj);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void RemoveIgnoreObject(int nInterativeObjId, ulong targetId) {
             var agent = AgentSystem.AgentSystem.singleton.manager.GetAgentById((int)targetId);
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.RemoveIgnoreObject(nInterativeObjId, agent.agentObj);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.RemoveIgnoreObject(nInterativeObjId, agent.agentObj);
         }
 
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void ClearIgnoreList(int nInterativeObjId)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.ClearIgnoreList(nInterativeObjId);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.ClearIgnoreList(nInterativeObjId);
         }
 
         /// <summary>
@@ -165,59 +165,59 @@ namespace AgentSystemExtension
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetTypeOfGetMoveSpeed(int id, int nType)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetTypeOfGetMoveSpeed(id, nType);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetTypeOfGetMoveSpeed(id, nType);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetMoveIgnorePartsByPath(int id, NLua.LuaTable pathTable)
         {
             var filterArray = LuaConvertEx.LuaTable2Array<string>(pathTable);
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetMoveIgnorePartsByPath(id, filterArray);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetMoveIgnorePartsByPath(id, filterArray);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetTimeLengthToGetSpeed(int nInterativeObjId, float length)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetTimeLengthToGetSpeed(nInterativeObjId, length);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetTimeLengthToGetSpeed(nInterativeObjId, length);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void EnableTimespeed(int nInterativeObjId, bool enable)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.EnableDragTimespeed(nInterativeObjId, enable);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.EnableDragTimespeed(nInterativeObjId, enable);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetPrisonLimit(int nInterativeObjId, UnityEngine.Vector3 center, UnityEngine.Vector3 size, UnityEngine.Vector3 anchor, UnityEngine.Vector3 angle)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetPrisonLimit(nInterativeObjId, center, size, anchor, angle);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetPrisonLimit(nInterativeObjId, center, size, anchor, angle);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void ClearPrisonLimit(int nInterativeObjId) {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.ClearPrisonLimit(nInterativeObjId);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.ClearPrisonLimit(nInterativeObjId);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetPrisonLock(int nInterativeObjId, bool isLock) {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetPrisonLock(nInterativeObjId, isLock);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetPrisonLock(nInterativeObjId, isLock);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetMutilHandleControlSupport(int nInterativeObjId, bool isSupport) {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetMutilHandleControlSupport<SRInputInteractiveLib.ISRMoveComponent>(nInterativeObjId, isSupport);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetMutilHandleControlSupport<SRInputInteractiveLib.ISRMoveComponent>(nInterativeObjId, isSupport);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void SetIsKeepMoveOriginOffset(int nInterativeObjId, bool isKeep)
         {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.SetIsKeepMoveOriginOffset(nInterativeObjId, isKeep);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.SetIsKeepMoveOriginOffset(nInterativeObjId, isKeep);
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
         public void ForceRefreshBounds(int nInterativeObjId) {
-            var obj = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            obj.ForceRefreshBounds(nInterativeObjId);
+            var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
+            interactiveMgr.ForceRefreshBounds(nInterativeObjId);
         }
 
         #endregion

@@ -11,28 +11,27 @@ namespace AgentSystemExtension
     {
         #region  ==========================继承自父类的函数集合=========
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
-        public int BindKeysClick(NLua.LuaTable JointPositions, NLua.LuaFunction callback)
+        public int BindKeysClick(NLua.LuaTable keyNames, NLua.LuaFunction callback)
         {
-            if (JointPositions == null)
+            if (keyNames == null)
             {
                 UnityEngine.Debug.Log("RecalculatePoint data error");
                 return 0;
             }
-            System.Collections.ICollection temp = JointPositions.Values;
             HashSet<VLKeyCode> keys = new HashSet<VLKeyCode>();
-            foreach (object data in temp)
+            foreach (object keyName in keyNames.Values)
             {
-                VLKeyCode temEnum;
+                VLKeyCode key;
                 try
                 {
-                    temEnum = (VLKeyCode)System.Enum.Parse(typeof(VLKeyCode), (string)data);
+                    key = (VLKeyCode)System.Enum.Parse(typeof(VLKeyCode), (string)keyName);
                 }
                 catch (System.Exception)
                 {
                     Debug.LogError("未找到匹配类型");
                     return 0;
                 }
-                keys.Add(temEnum);
+                keys.Add(key);
             }
             var mgr = GetInteractiveMgr(1001);
             mgr.AddKeysClick(keys, (string type, float time)=>
@@ -43,28 +42,27 @@ namespace AgentSystemExtension
             return 1001;
         }
         [AgentAttributeInCSharp.AgentAttriInFunction(LuaAccess = AgentAttributeInCSharp.LUAACCESSTYPE.Enable, FuncNetPro = AgentAttributeInCSharp.FUNCNETPRO.NO)]
-        public void RemoveKeysClick(NLua.LuaTable JointPositions, NLua.LuaFunction callback)
+        public void RemoveKeysClick(NLua.LuaTable keyNames, NLua.LuaFunction callback)
         {
-            if (JointPositions == null)
+            if (keyNames == null)
             {
                 UnityEngine.Debug.Log("RecalculatePoint data error");
                 return;
             }
-            System.Collections.ICollection temp = JointPositions.Values;
             HashSet<VLKeyCode> keys = new HashSet<VLKeyCode>();
-            foreach (object data in temp)
+            foreach (object keyName in keyNames.Values)
             {
-                VLKeyCode temEnum;
+                VLKeyCode key;
                 try
                 {
-                    temEnum = (VLKeyCode)System.Enum.Parse(typeof(VLKeyCode), (string)data);
+                    key = (VLKeyCode)System.Enum.Parse(typeof(VLKeyCode), (string)keyName);
                 }
                 catch (System.Exception)
                 {
                     Debug.LogError("未找到匹配类型");
                     return;
                 }
-                keys.Add(temEnum);
+                keys.Add(key);
             }
             var mgr = GetInteractiveMgr(1001);
             mgr.DelKeysClick(keys);

@@ -26,9 +26,9 @@ namespace AgentSystemExtension
         public void OnMoveOver(int nInterativeObjId, LuaFunction callback)
         {
             var interactiveInfo = GetInteractiveInfo(nInterativeObjId);
-            interactiveInfo.OnMoveOver = (strPath, mouseDelta, m_v2ScreenPosition) =>
+            interactiveInfo.OnMoveOver = (strPath, mouseDelta, screenPosition) =>
             {
-                callback?.Call(Owner.insTable, strPath, mouseDelta, m_v2ScreenPosition);
+                callback?.Call(Owner.insTable, strPath, mouseDelta, screenPosition);
             };
 
             var interactiveMgr = GetInteractiveMgr(nInterativeObjId);

@@ -109,10 +109,10 @@ namespace AgentSystemExtension
         }
 
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.Write, FuncNetPro = FUNCNETPRO.Server)]
-        public void SetRotateOffsetAngle(UInt64 nInterativeObjId, string objpath, int rotateAxies, Vector3 v3Offset)
+        public void SetRotateOffsetAngle(UInt64 id, string objpath, int rotateAxies, Vector3 v3Offset)
         {
             var interactiveMgr = DependencyInjection.Container.Resolve<IInteractiveMgr>();
-            interactiveMgr.SetRotateOffsetAngle(nInterativeObjId, objpath, rotateAxies, v3Offset);
+            interactiveMgr.SetRotateOffsetAngle(id, objpath, rotateAxies, v3Offset);
 
         }
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE.Write, FuncNetPro = FUNCNETPRO.Server)]
