@@ -31,7 +31,7 @@ namespace SolvaDor
             var tran = (info.objPath != null && info.objPath != "") ? info.root.transform.FindChild(info.objPath) : info.root.transform;
             var obj = tran.gameObject;
             int id;
-            var com = SRPerformanceFacade.CreatePerformance<T>(obj, info.objPath, info.strParam, out id);
+            SRPerformanceFacade.CreatePerformance<T>(obj, info.objPath, info.strParam, out id);
 
             return id;
         }
@@ -41,8 +41,7 @@ namespace SolvaDor
             var tran = (info.objPath != null && info.objPath != "") ? info.root.transform.FindChild(info.objPath) : info.root.transform;
             var obj = tran.gameObject;
             int id = 0;
-            var com = SRPerformanceFacade.CreatePerformance<T>(obj, info.objPath, out id);
-            var info1 = SRPerformanceFacade.GetPerformance<T>(obj);
+            SRPerformanceFacade.CreatePerformance<T>(obj, info.objPath, out id);
 
             return id;
         }
@@ -52,7 +51,7 @@ namespace SolvaDor
             var tran = (info.objPath != null && info.objPath != "") ? info.root.transform.FindChild(info.objPath) : info.root.transform;
             var obj = tran.gameObject;
             int id;
-            var com = SRPerformanceFacade.CreatePerformance<T>(obj, info.objPath, info.strParam, out id);
+            SRPerformanceFacade.CreatePerformance<T>(obj, info.objPath, info.strParam, out id);
 
             return id;
         }

@@ -149,7 +149,7 @@ namespace AgentSystemExtension
             }
             else if (this._eventDict.Count > 0 && clickId == 0)
             {
-                var performance = (ISRPerformance)SRPerformanceFacade.CreatePerformance<SRInputInteractiveLib.ISRClickComponent>(this.Owner.agentObj, "", out clickId);
+                var performance = SRPerformanceFacade.CreatePerformance<ISRClickComponent>(this.Owner.agentObj, "", out clickId);
                 performance.SetCallBack("mastercontrol0", CallBack);
             }
         }

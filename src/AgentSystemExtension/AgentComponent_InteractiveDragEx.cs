@@ -16,7 +16,7 @@ namespace AgentSystemExtension
         public int AddDrag(ulong id, string objpath, string strParam)
         {
             var agent = AgentSystem.AgentSystem.singleton.manager.GetAgentById((int)id);
-            var info = DependencyInjection.Container.Resolve<ILuaInteractiveInfo>(); ;
+            var info = DependencyInjection.Container.Resolve<ILuaInteractiveInfo>();
             info.root = agent.agentObj;
             info.objPath = objpath;
             info.strParam = strParam;
@@ -31,7 +31,7 @@ namespace AgentSystemExtension
         public int AddAutoReleaseDrag(ulong id, string objpath, string strParam)
         {
             var agent = AgentSystem.AgentSystem.singleton.manager.GetAgentById((int)id);
-            var info = DependencyInjection.Container.Resolve<ILuaInteractiveInfo>(); ;
+            var info = DependencyInjection.Container.Resolve<ILuaInteractiveInfo>();
             info.root = agent.agentObj;
             info.objPath = objpath;
             info.strParam = strParam;

@@ -16,7 +16,7 @@ namespace AgentSystemExtension
         public int AddKeyUpListener(ulong id, string objpath)
         {
             var agent = AgentSystem.AgentSystem.singleton.manager.GetAgentById((int)id);
-            var info = DependencyInjection.Container.Resolve<ILuaInteractiveInfo>(); ;
+            var info = DependencyInjection.Container.Resolve<ILuaInteractiveInfo>();
             info.root = agent.agentObj;
             info.objPath = objpath;
             return DependencyInjection.Container.Resolve<IInteractiveMgr>().AddPerformanceInteractive<SRInputInteractiveLib.ISRKeyUpComponent>(info);

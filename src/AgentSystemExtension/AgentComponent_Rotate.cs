@@ -45,8 +45,7 @@ namespace AgentSystemExtension
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE._Self, FuncNetPro = FUNCNETPRO.CLIENT)]
         public void SetEnable(bool bEnable)
         {
-            ISRPerformance c = SRPerformanceFacade.GetPerformance<ISRRotateComponent>(Owner.agentObj);
-            c.SetEnableCtrl(bEnable);
+            SRPerformanceFacade.GetPerformance<ISRRotateComponent>(Owner.agentObj).SetEnableCtrl(bEnable);
         }
 
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE._Self, FuncNetPro = FUNCNETPRO.CLIENT)]

@@ -51,8 +51,7 @@ namespace AgentSystemExtension
         [AgentAttriInFunction(LuaAccess = LUAACCESSTYPE._Self, FuncNetPro = FUNCNETPRO.CLIENT)]
         public void SetEnable(bool bEnable)
         {
-            ISRPerformance c = SRPerformanceFacade.GetPerformance<ISRScaleComponent>(Owner.agentObj);
-            c.SetEnableCtrl(bEnable);
+            SRPerformanceFacade.GetPerformance<ISRScaleComponent>(Owner.agentObj).SetEnableCtrl(bEnable);
         }
         public override void OnDestroy()
         {
